@@ -377,7 +377,7 @@ public class CarsView : ViewMono
                 OnSendMessage(ViewEvent.Game1);
                 break;
             case "btnGame2":
-                OnSendMessage(ViewEvent.Game1);
+                OnSendMessage(ViewEvent.Game2);
                 break;
             case "btnShowSign":
                 OnSendMessage(ViewEvent.ShowSign);

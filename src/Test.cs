@@ -30,6 +30,7 @@ public class Test : MonoBehaviour {
 	private int h;
 	private int t;
 	private int g;
+	private int pp;
 
 	void Start () {
         // Pitch is kept negated because Update writes -rotationY. Seeding it from the current
@@ -237,8 +238,8 @@ public class Test : MonoBehaviour {
 		}
 		else{
 			point.transform.parent = PlayerPosParent.transform;
-            point.name = "PlayerPos" + (t+1);
-			t++;
+            point.name = "PlayerPos" + (pp+1);
+			pp++;
 		}
 		
 		point.transform.position = pos;

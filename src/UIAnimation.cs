@@ -30,13 +30,23 @@ public class UIAnimation : MonoBehaviour
 
     /// <summary>
     /// After the delay rt is activated and moved from to to; it ends exactly at to and, with hide, is
-    /// deactivated. A later move of the same rt takes over from this one.
+    /// deactivated. A later move of the same rt takes over from this one, and a move waiting for its
+    /// delay is dropped when rt is hidden meanwhile.
     /// </summary>
     private IEnumerator Move(RectTransform rt, Vector3 from, Vector3 to, float time, float delay, bool hide)
     {
-        if (delay > 0)
+        bool shown = false;
+        for (float t = 0; t < delay; t += Time.deltaTime)
         {
-            yield return new WaitForSeconds(delay);
+            yield return null;
+            if (rt.gameObject.activeSelf)
+            {
+                shown = true;
+            }
+            else if (shown)
+            {
+                yield break;
+            }
         }
         int id = ++count;
         owner[rt] = id;

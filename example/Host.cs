@@ -42,6 +42,7 @@ public static partial class Host
         }
         SceneManager.LoadScene("Garage");
         EngineLoop.Frame();
+        EngineLoop.Frame();
     }
 
     /// <summary>Runs one command; false on quit.</summary>

@@ -34,16 +34,9 @@ namespace UnityEngine
         /// <summary>Keeps a prefab out of the scene: not updated, not found, kept over scene loads.</summary>
         public static void Prefab(GameObject go) => roots.Remove(go);
 
-        /// <summary>Runs one frame: pending scene load, Start, Update, coroutines, invokes, OnGUI, destroys.</summary>
+        /// <summary>Runs one frame: Start, Update, coroutines, invokes, OnGUI, destroys, then a pending scene load.</summary>
         public static void Frame(float dt = 1 / 30f)
         {
-            if (pending != null)
-            {
-                sceneName = pending;
-                pending = null;
-                roots.ToList().ForEach(Kill);
-                builders[sceneName]();
-            }
             frameCount++;
             Time.deltaTime = dt * Time.timeScale;
             List<MonoBehaviour> fresh;
@@ -73,6 +66,13 @@ namespace UnityEngine
             Each(Live(true), b => b.enabled, b => Call(b, "OnGUI"));
             Due(destroys).ForEach(t => Kill(t.target));
             Input.EndFrame();
+            if (pending != null)
+            {
+                sceneName = pending;
+                pending = null;
+                roots.ToList().ForEach(Kill);
+                builders[sceneName]();
+            }
         }
 
         static List<Timed> Due(List<Timed> list)
@@ -347,7 +347,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>The scene is replaced at the start of the next frame by the builder the host registered.</summary>
+        /// <summary>The scene is replaced at the end of the frame by the builder the host registered.</summary>
         public static void LoadScene(string name) => EngineLoop.pending = name;
         public static Scene GetActiveScene() => new Scene { name = EngineLoop.sceneName };
     }

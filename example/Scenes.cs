@@ -105,7 +105,7 @@ public static partial class Host
         GameObject stage = Root("CarContainer", "CarPos Pos1 Pos2", 100);
         stage.transform.FindChild("Pos1").localPosition = new Vector3(-10, 0, 0);
         stage.transform.FindChild("Pos2").localPosition = new Vector3(10, 0, 0);
-        View<MenuView>("txtTitle btnPlay btnMore btnExit btnGame1 btnGame2", v => v.txt = In<Text>(v, "txtTitle"));
+        View<MenuView>("txtTitle btnPlay btnMore btnExit btnGame1 btnGame2", v => (v.txt = In<Text>(v, "txtTitle")).text = "Tap Play to race");
         View<PopularizeView>("imgIcon imgXc txtTgName btnGame3 btnClose", v =>
         {
             v.TGIcon = In<Image>(v, "imgIcon");

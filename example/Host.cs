@@ -45,21 +45,25 @@ public static partial class Host
         EngineLoop.Frame();
     }
 
-    /// <summary>Runs one command; false on quit.</summary>
+    /// <summary>Runs one command; false on quit. A command that acts does so within the frame that it runs.</summary>
     public static bool Run(string line)
     {
         string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
+        Action act = null;
         switch (a.Length == 0 ? "" : a[0])
         {
             case "click":
-                Button button = All<Button>(false).Where(b => b.name == a[1] && b.interactable).Skip(a.Length > 2 ? int.Parse(a[2]) - 1 : 0).FirstOrDefault();
-                if (button == null)
+                act = () =>
                 {
-                    Console.WriteLine("no button " + a[1]);
-                    return true;
-                }
-                button.onClick.Invoke();
+                    Button button = All<Button>(false).Where(b => b.name == a[1] && b.interactable).Skip(a.Length > 2 ? int.Parse(a[2]) - 1 : 0).FirstOrDefault();
+                    if (button == null)
+                    {
+                        Console.WriteLine("no button " + a[1]);
+                        return;
+                    }
+                    button.onClick.Invoke();
+                };
                 break;
             case "wait":
                 for (int i = (int)Math.Round(F(1) * 30); i > 1; i--)
@@ -81,13 +85,13 @@ public static partial class Host
                 }
                 return true;
             case "pick":
-                All<Dropdown>(false).First(d => d.name == a[1]).value = int.Parse(a[2]);
+                act = () => All<Dropdown>(false).First(d => d.name == a[1]).value = int.Parse(a[2]);
                 break;
             case "slide":
-                All<Slider>(false).First(s => s.name == a[1]).value = F(2);
+                act = () => All<Slider>(false).First(s => s.name == a[1]).value = F(2);
                 break;
             case "move":
-                Named(a[1]).transform.position = new Vector3(F(2), F(3), F(4));
+                act = () => Named(a[1]).transform.position = new Vector3(F(2), F(3), F(4));
                 break;
             case "mouse":
                 Input.mousePosition = new Vector3(F(1), F(2), 0);
@@ -108,7 +112,7 @@ public static partial class Host
                 Input.SetKey(key, true);
                 Run("wait " + a[2]);
                 Input.SetKey(key, false);
-                break;
+                return true;
             case "make":
                 Make(a[1], a.Length > 2 ? a[2] : null);
                 break;
@@ -121,7 +125,7 @@ public static partial class Host
                 Console.WriteLine("commands: click NAME [N], wait S, show, tree [NAME], pick NAME N, slide NAME V, move NAME X Y Z, mouse X Y, down B, up B, turn DX DY, scroll V, key K S, make PATH [COMPONENT], load SCENE, quit");
                 return true;
         }
-        EngineLoop.Frame();
+        EngineLoop.Frame(1 / 30f, act);
         return true;
     }
 

@@ -7,7 +7,8 @@ public class RaceTests : HostTest
 {
     static PlayerManager Player => PlayerManager.Instance;
 
-    static string Race() => Do("click btnPlay", "click btnNext", "click btnMap0", "click btnNext", "click btnPlay", "wait 0.1");
+    /// <summary>Starts a race on the first map, then runs the next command.</summary>
+    static string Race(string next = "wait 0.1") => Do("click btnPlay", "click btnNext", "click btnMap0", "click btnNext", "click btnPlay", next);
 
     static AudioSource Engine() => Host.Named("Car0(Clone)").transform.FindChild("All Audio Sources").GetChild(0).GetComponent<AudioSource>();
 
@@ -68,8 +69,7 @@ public class RaceTests : HostTest
     [Fact]
     public void PauseMenuPausesSetsAndResumes()
     {
-        Race();
-        Do("click btnPause");
+        Race("click btnPause");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(GameStateRALMEVEL.PAUSE, GameR.gameState);
         Assert.All(Object.FindObjectsOfType<AudioSource>(), a => Assert.False(a.enabled));

@@ -34,8 +34,11 @@ namespace UnityEngine
         /// <summary>Keeps a prefab out of the scene: not updated, not found, kept over scene loads.</summary>
         public static void Prefab(GameObject go) => roots.Remove(go);
 
-        /// <summary>Runs one frame: Start, Update, coroutines, invokes, OnGUI, destroys, then a pending scene load.</summary>
-        public static void Frame(float dt = 1 / 30f)
+        /// <summary>
+        /// Runs one frame: Start, the player's input (handled there, as the event system does), Update,
+        /// coroutines, invokes, OnGUI, destroys, then a pending scene load.
+        /// </summary>
+        public static void Frame(float dt = 1 / 30f, Action input = null)
         {
             frameCount++;
             Time.deltaTime = dt * Time.timeScale;
@@ -48,6 +51,7 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             }
+            input?.Invoke();
             Each(Live(true), b => b.started && b.enabled, b => Call(b, "Update"));
             Each(Live(false), b => true, b =>
             {

@@ -795,8 +795,9 @@ public class CarsView : ViewMono
             }
             else
             {
-                // Equal hours count as a full 24; the minute borrow below can lower it to 23.
-                h = 24;
+                // Equal hours count as a full 24 when last was earlier today (the minute borrow
+                // below can lower it to 23), and as 0 when last was yesterday at a later time.
+                h = now.TimeOfDay > last.TimeOfDay ? 24 : 0;
             }
             if (now.Minute > last.Minute)
             {
@@ -853,7 +854,7 @@ public class CarsView : ViewMono
                     h--;
                     // When the countdown passes zero hours, the current slot becomes claimable and
                     // the countdown text for it and all earlier slots is hidden.
-                    if (h < 0 && dayNum < 4)
+                    if (h < 0 && dayNum < 7)
                     {
                         ButtonDict["btnSign" + dayNum].gameObject.SetActive(true);
                         for (int i = 0; i <= dayNum; i++)

@@ -134,6 +134,17 @@ public class GarageTests : HostTest
     }
 
     [Fact]
+    public void SignCountdownRunsToTheNextClaimOnEveryDay()
+    {
+        Player.SignCount = 4;
+        Player.SignTime = DateTime.Now.AddDays(-1).AddSeconds(2);
+        Assert.Contains("txtSign4 = 00:00:0", Do("click btnShowSign", "show"));
+        string shown = Do("wait 3.5", "show");
+        Assert.Contains("[btnSign4]", shown);
+        Assert.DoesNotContain("txtSign4 =", shown);
+    }
+
+    [Fact]
     public void BonusSpendsATicketForDrawnCoins()
     {
         Player.Tickets = 1;

@@ -559,10 +559,10 @@ public class CarsView : ViewMono
         // Bars are the stat over a fixed full value. Example: CurrentMaxSpeed 240 fills 240 / 300
         // = 0.8 of the speed bar. Image.fillAmount clamps to 0..1, so stats above the full value
         // show as a full bar.
-        ImgDict[imgSpeed].fillAmount = (float)car.CurrentMaxSpeed / 300f;
-        ImgDict[imgBrake].fillAmount = (float)car.CurrentBrake / 5000f;
-        ImgDict[imgFuel].fillAmount = (float)car.CurrentFuel / 30f;
-        ImgDict[imgAcc].fillAmount = (float)car.CurrentAcc / 8000f;
+        ImgDict[imgSpeed].fillAmount = car.CurrentMaxSpeed / 300f;
+        ImgDict[imgBrake].fillAmount = car.CurrentBrake / 5000f;
+        ImgDict[imgFuel].fillAmount = car.CurrentFuel / 30f;
+        ImgDict[imgAcc].fillAmount = car.CurrentAcc / 8000f;
 
         // carLevel needs one sprite for each value of car.carLevel, in the same order.
         ImgDict[imgLevel].sprite = carLevel[(int)car.carLevel];

@@ -286,7 +286,7 @@ public class MapView : ViewMono
             MapSelelct tmd = go.GetComponent<MapSelelct>();
             // sceneId and gameMode must be valid indices into sceneName and modename.
             tmd.Init(args[i].id, sceneName[args[i].sceneId], modename[args[i].gameMode], args[i].star, args[i].lockedStarNum, args[i].locked);
-            tmd.Click +=new Action<int>(MapClick);
+            tmd.Click += MapClick;
             mapList.Add(go);
         }
         ImgDict[imgSelectGameLevel].gameObject.SetActive(false);

@@ -80,7 +80,7 @@ public class RCC_CreateAudioSource : MonoBehaviour {
 		AudioHighPassFilter hPF = source.gameObject.AddComponent<AudioHighPassFilter> ();
 		hPF.cutoffFrequency = freq;
 		// The integer level is used directly as the resonance Q.
-		hPF.highpassResonanceQ= (float)level;
+		hPF.highpassResonanceQ= level;
 
 	}
 

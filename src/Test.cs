@@ -171,7 +171,7 @@ public class Test : MonoBehaviour {
 	/// Later points are its children GPoint0, GPoint1 and so on.
 	/// </summary>
 	void SetFreePoint(Vector3 pos){
-		GameObject point = Instantiate(CruuentObj) as GameObject;
+		GameObject point = Instantiate(CruuentObj);
 		if(FreeParent == null){
 			point.name = "FreePoint";
 			FreeParent = point;
@@ -186,7 +186,7 @@ public class Test : MonoBehaviour {
 	}
 
 	void SetHidePoint(Vector3 pos) {
-        GameObject point = Instantiate(CruuentObj) as GameObject;
+        GameObject point = Instantiate(CruuentObj);
         if (HideParent == null) {
             point.name = "HidePoint";
 			HideParent = point;
@@ -201,7 +201,7 @@ public class Test : MonoBehaviour {
 	}
 
 	void SetBombBreak(Vector3 pos){
-		GameObject point = Instantiate(CruuentObj) as GameObject;
+		GameObject point = Instantiate(CruuentObj);
         if (BombBreakParent == null) {
             point.name = "BombBreak";
 			BombBreakParent = point;
@@ -216,7 +216,7 @@ public class Test : MonoBehaviour {
 	}
 
 	void SetTopPoint(Vector3 pos){
-		GameObject point = Instantiate(CruuentObj) as GameObject;
+		GameObject point = Instantiate(CruuentObj);
         if (TopParent == null) {
             point.name = "TopPoint";
 			TopParent = point;
@@ -231,7 +231,7 @@ public class Test : MonoBehaviour {
 	}
 
 	void SetPlayerPos(Vector3 pos){
-		GameObject point = Instantiate(CruuentObj) as GameObject;
+		GameObject point = Instantiate(CruuentObj);
 		if(PlayerPosParent == null){
 			point.name = "PlayerPos0";
 			PlayerPosParent = point;
@@ -248,7 +248,7 @@ public class Test : MonoBehaviour {
     /// Medical points are never grouped; each one is a separate root named Medical.
     /// </summary>
     void SetMedical(Vector3 pos) {
-        GameObject point = Instantiate(CruuentObj) as GameObject;
+        GameObject point = Instantiate(CruuentObj);
         point.name = "Medical";
         point.transform.position = pos;
     }

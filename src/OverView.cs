@@ -117,7 +117,6 @@ public class OverView : ViewMono
         ShowPanel();
         string seq = ":";
         string minFormat = "00";
-        string milliFormat = "0.0";
 
         // Only the first oa.star images are turned white, and the others keep their current
         // colour. oa.star must not exceed stars.Length.
